@@ -90,8 +90,8 @@ namespace ComplexObjects
             // pixels, centred in the client area.
             circle = new CircleCommented(this, mover, ptBasis, ClientSize.Height / 3,
                 new double[] { 12, 6, 4, 1, 5, 7, 3, 6.5, 2.8, 10, 3.7 }, Color.Yellow, Color.Violet);
-            circle.AddComment(150, 0.8, RadiusToString, fntInList, 0, Color.Blue);
-            circle.AddComment(20, 30, "coef", fntInList, 0, Color.Green);
+            circle.AddComment(150, 0.8, "coef", fntInList, 0, Color.Blue);
+            circle.AddComment(20, 30, RadiusToString, fntInList, 0, Color.Green);
             ((TextMR)circle.Comments[0]).Text = CoefToString;
 
             this.info = new ClosableInfo(this, new Point(210, this.ClientSize.Height - 100), infotext);
