@@ -51,6 +51,9 @@ namespace ComplexObjects.Tests
 			}
 			throw new MissingFieldException(obj.GetType().Name, name);
 		}
+		public static void Set(object obj, string name, object value) {
+			obj.GetType().GetField(name, all).SetValue(obj, value);
+		}
 		public static object Call(object obj, string method, params object [] args) {
 			return obj.GetType().GetMethod(method, all).Invoke(obj, args);
 		}
