@@ -308,12 +308,13 @@ public class Form_Tuning_SpotCommented : Form
     private void OnMouseDown(object sender, MouseEventArgs e)
     {
       ptMouse_Down = e.Location;
+      iPressedCell = -1;
       if (mover.Catch(e.Location, e.Button))
       {
         GraphicalObject caughtSource = mover.CaughtSource;
         // A press counts as a cell press only when the caught node is the last one, the whole-area
         // node of RectangleAllCellsInView; other nodes are its resize handles, so pressing them
-        // leaves iPressedCell unchanged.
+        // leaves iPressedCell at -1.
         if (caughtSource is RectangleAllCellsInView && e.Button == MouseButtons.Left && mover.CaughtNode == rrRadiusSamples.NodesCount - 1)
           iPressedCell = rrRadiusSamples.CellOrderByPoint(e.Location, out int _, out int _);
       }
@@ -330,7 +331,7 @@ public class Form_Tuning_SpotCommented : Form
       {
         GraphicalObject wasCaughtSource = mover.WasCaughtSource;
         // A click is a release within 3 pixels of the press; a longer drag only moves the grid and
-        // keeps the selected radius. iPressedCell stays -1 until a cell press has happened.
+        // keeps the selected radius. iPressedCell is -1 unless this press was on a cell.
         if (wasCaughtSource is RectangleAllCellsInView && num <= 3.0 && e.Button == MouseButtons.Left && iPressedCell >= 0)
         {
           iSelectedCell = iPressedCell;
