@@ -41,7 +41,6 @@ namespace ComplexObjects
 		// ¯¯¯¯¯¯¯¯¯¯¯¯¯
 		public PointF Center { get { return m_center; } }
 		public float Radius { get { return m_radius; } }
-		public static int MinRadius { get { return radMin; } }
 		// </properties>
 
 		// <methods>

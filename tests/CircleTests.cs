@@ -98,8 +98,8 @@ namespace ComplexObjects.Tests
 			Assert.Equal(p0 + new Size(0, -30), c0.Location);
 			Assert.Equal("coef = " + (Dist(c0) / 220).ToString("F2"), c0.Text);
 			Ui.Drag(form, R, p1 + new Size(15, 0), p1 + new Size(0, -15));
-			Assert.Equal(Math.PI / 2, c1.Angle, 0.1);
-			Assert.Equal(0, c0.Angle);
+			Assert.Equal(Math.PI / 2, Ui.Get<double>(c1, "m_angle"), 0.1);
+			Assert.Equal(0, Ui.Get<double>(c0, "m_angle"));
 			Assert.Equal(new [] { ctr, p1 }, new [] { circle.Center, c1.Location });
 			using (Bitmap bmp = Paint()) {
 				Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel((int) c0.Location.X, (int) c0.Location.Y).ToArgb());
@@ -147,8 +147,8 @@ namespace ComplexObjects.Tests
 			Ui.Drag(form, L, At(0, 178), At(0, 188));
 			Assert.Equal(190, circle.Radius, 3);
 			Ui.Drag(form, L, At(0, 190), circle.Center);
-			Assert.Equal(Circle_SimpleCover.MinRadius, circle.Radius);
-			Assert.Equal("R = " + Circle_SimpleCover.MinRadius, c1.Text);
+			Assert.Equal(Ui.Get<int>(circle, "radMin"), circle.Radius);
+			Assert.Equal("R = " + Ui.Get<int>(circle, "radMin"), c1.Text);
 		}
 
 		[Fact]

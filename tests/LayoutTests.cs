@@ -39,7 +39,7 @@ namespace ComplexObjects.Tests
 			form.ClientSize = new Size(700, 500);
 			Point ptHelp = btnHelp.Location;
 			PointF ptA = spotA.Center, ptCmnt = spotDistance.CommentLocation;
-			double angle = spotDistance.Comment.Angle;
+			double angle = Ui.Get<double>(spotDistance.Comment, "m_angle");
 
 			form = Reopen(form, "btnSpots");
 			Assert.Equal(new Size(700, 500), form.ClientSize);
@@ -55,7 +55,7 @@ namespace ComplexObjects.Tests
 			Assert.Equal(Color.Brown.ToArgb(), spotA.Color.ToArgb());
 			spotDistance = Ui.Get<SpotCommented>(form, "spotDistance");
 			Assert.Equal(ptCmnt, spotDistance.CommentLocation);
-			Assert.Equal(angle, spotDistance.Comment.Angle, 6);
+			Assert.Equal(angle, Ui.Get<double>(spotDistance.Comment, "m_angle"), 6);
 			Assert.StartsWith("dist=", spotDistance.Comment.Text);
 
 			SpotCommented spotCoordinates = Ui.Get<SpotCommented>(form, "spotCoordinates");
@@ -77,7 +77,7 @@ namespace ComplexObjects.Tests
 			circle.Comments[0].Visible = false;
 			PointF ptCenter = circle.Center, ptCmnt = cmnt.Location;
 			float radius = circle.Radius;
-			double angle = Ui.Get<double>(circle, "m_angle"), angleCmnt = cmnt.Angle;
+			double angle = Ui.Get<double>(circle, "m_angle"), angleCmnt = Ui.Get<double>(cmnt, "m_angle");
 
 			form = Reopen(form, "btnCircle");
 			circle = Ui.Get<CircleCommented>(form, "circle");
@@ -88,7 +88,7 @@ namespace ComplexObjects.Tests
 			cmnt = circle.Comments[1];
 			Assert.Equal(ptCmnt.X, cmnt.Location.X, 3);
 			Assert.Equal(ptCmnt.Y, cmnt.Location.Y, 3);
-			Assert.Equal(angleCmnt, cmnt.Angle, 6);
+			Assert.Equal(angleCmnt, Ui.Get<double>(cmnt, "m_angle"), 6);
 			Assert.Equal(20, cmnt.Font.Size);
 			Assert.Equal(Color.Olive.ToArgb(), cmnt.Color.ToArgb());
 			Assert.StartsWith("R = ", cmnt.Text);

@@ -67,8 +67,8 @@ namespace ComplexObjects.Tests
 			Assert.Equal(spot, c.Center);
 			Ui.Drag(f, R, q + new SizeF(20, 0), q + new SizeF(0, -20));
 			Near(q, c.CommentLocation);
-			Assert.Equal(Math.PI / 2, c.Comment.Angle, 1);
-			Assert.Equal(0, d.Comment.Angle);
+			Assert.Equal(Math.PI / 2, Ui.Get<double>(c.Comment, "m_angle"), 1);
+			Assert.Equal(0, Ui.Get<double>(d.Comment, "m_angle"));
 			Ui.Click(f, R, d.CommentLocation);
 			Assert.Same(Ui.Get<ContextMenuStrip>(f, "menuOnComment"), f.ContextMenuStrip);
 			Assert.Same(d.Comment, Ui.Get<CommentToPoint>(f, "cmntPressed"));

@@ -37,10 +37,6 @@ namespace MoveGraphLibrary
 		/// </summary>
 		public PointF Location { get { return m_location; } set { m_location = value; DefineCover(); } }
 		/// <summary>
-		/// radians, counter-clockwise
-		/// </summary>
-		public double Angle { get { return m_angle; } set { m_angle = value; DefineCover(); } }
-		/// <summary>
 		/// The smallest rectangle in whole pixels that holds the turned text.
 		/// </summary>
 		public Rectangle RectAround {
