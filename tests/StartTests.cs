@@ -29,6 +29,8 @@ namespace ComplexObjects.Tests
 			mover = Ui.Get<Mover>(circleForm, "mover");
 			CircleCommented circle = Ui.Get<CircleCommented>(circleForm, "circle");
 			Assert.Equal(2, circle.Comments.Count);
+			Assert.Equal("coef = 0.80", circle.Comments[0].Text);
+			Assert.Equal("R = " + circle.Radius, circle.Comments[1].Text);
 			Assert.Same(circle, Ui.Caught(mover, Point.Round(circle.Center)));
 			foreach (CommentToCircle cmnt in circle.Comments) {
 				Assert.Same(cmnt, Ui.Caught(mover, Point.Round(cmnt.Location)));
