@@ -32,7 +32,6 @@ namespace MoveGraphLibrary
 	{
 		// <fields>
 		// ¯¯¯¯¯¯¯¯
-		int m_number;
 		PointF m_center;
 		float m_radius = -1;		// >= 0 for a circle
 		PointF [] m_polygon;		// corners of a rectangle or polygon
@@ -40,8 +39,10 @@ namespace MoveGraphLibrary
 		Cursor m_cursor;
 		// </fields>
 
+		/// <summary>
+		/// i is the node's place in its cover, which the cover's order already gives.
+		/// </summary>
 		public CoverNode(int i, PointF center, float radius) {
-			m_number = i;
 			m_center = center;
 			m_radius = radius;
 			m_behaviour = Behaviour.Moveable;
@@ -51,13 +52,11 @@ namespace MoveGraphLibrary
 		public CoverNode(int i, Rectangle rc, Behaviour behaviour, Cursor cursor)
 			: this(i, new PointF[] { rc.Location, new PointF(rc.Right, rc.Top), new PointF(rc.Right, rc.Bottom), new PointF(rc.Left, rc.Bottom) }, behaviour, cursor) { }
 		public CoverNode(int i, PointF [] corners, Behaviour behaviour, Cursor cursor) {
-			m_number = i;
 			m_polygon = corners;
 			m_behaviour = behaviour;
 			m_cursor = cursor;
 		}
 
-		public int Number { get { return m_number; } }
 		public Behaviour Behaviour { get { return m_behaviour; } }
 		public Cursor Cursor { get { return m_cursor; } }
 
