@@ -201,6 +201,7 @@ public class Form_Tuning_SpotCommented : Form
         DefaultView();
       textboxCmnt.Text = ((TextMR) m_sample.Comment).Text;
       textboxCmnt.Enabled = bAllowTextChange;
+      checkboxAutomaticPlacement.Enabled = bCheckboxEnabled;
       checkboxAutomaticPlacement.Checked = m_sample.Comment.UseCalcMethod;
       RectangleF rectAround = m_sample.RectAround;
       // The dialog is positioned only after its size is known from either the registry or
@@ -524,8 +525,8 @@ public class Form_Tuning_SpotCommented : Form
         ClientSize = Auxi_Convert.ToSize(strArray, 1);
         // The saved value is the left and top of the sample's area; adding the shift to the spot
         // and subtracting the current center gives the offset for Move.
-        int x = Convert.ToInt32(Convert.ToInt32(strArray[3]) + m_sample.ShiftFromAreaToSpot.Width - m_sample.Center.X);
-        int y = Convert.ToInt32(Convert.ToInt32(strArray[4]) + m_sample.ShiftFromAreaToSpot.Height - m_sample.Center.Y);
+        int x = Convert.ToInt32(Convert.ToSingle(strArray[3]) + m_sample.ShiftFromAreaToSpot.Width - m_sample.Center.X);
+        int y = Convert.ToInt32(Convert.ToSingle(strArray[4]) + m_sample.ShiftFromAreaToSpot.Height - m_sample.Center.Y);
         m_sample.Move(x, y);
         fntSelected = Auxi_Convert.ToFont(strArray, 5);
         rrRadiusSamples = RectangleAllCellsInView.FromRegistry(registryKey, "rrRadiusSamples", new Delegate_Draw(DrawRadiusSamples));

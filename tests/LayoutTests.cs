@@ -118,9 +118,15 @@ namespace ComplexObjects.Tests
 			Size size = tuning.ClientSize;
 			PointF ptSample = tuning.Sample.Center;
 			tuning.Close();
+			using (RegistryKey regkey = Registry.CurrentUser.CreateSubKey(Form_Main.strRegKey + "Form_Tuning_SpotCommented")) {
+				string [] main = (string []) regkey.GetValue("Main");
+				main[3] = (Convert.ToSingle(main[3]) + 0.25f).ToString();
+				regkey.SetValue("Main", main, RegistryValueKind.MultiString);
+			}
 
-			tuning = new Form_Tuning_SpotCommented(Point.Empty, "B", spotB, true, true);
+			tuning = new Form_Tuning_SpotCommented(Point.Empty, "B", spotB, true, false);
 			tuning.Show();
+			Assert.False(Ui.Get<CheckBox>(tuning, "checkboxAutomaticPlacement").Enabled);
 			Assert.Equal(size, tuning.ClientSize);
 			Assert.Equal(ptSample, tuning.Sample.Center);
 			Assert.Equal(areaCells, Ui.Get<RectangleAllCellsInView>(tuning, "rrRadiusSamples").Area);
