@@ -168,7 +168,10 @@ namespace ComplexObjects
             {
                 if (this.ShowBackground)
                 {
-                    grfx.FillRectangle(new SolidBrush(this.BackColor), this.Area);
+                    using (SolidBrush brush = new SolidBrush(this.BackColor))
+                    {
+                        grfx.FillRectangle(brush, this.Area);
+                    }
                 }
 
                 if (this.ShowFrame)

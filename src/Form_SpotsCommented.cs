@@ -281,6 +281,7 @@ namespace ComplexObjects
 				spot.Comment.UpdateLocation();
 				Invalidate();
 			}
+			f.Dispose();
 		}
 		// shared comments's methods
 		private void Click_miCommentFont(object sender, EventArgs e)
