@@ -112,9 +112,9 @@ public class Form_Tuning_SpotCommented : Form
       btnSpotColor.Click += Click_btnSpotColor;
       menuOnEmpty.Items.AddRange(new ToolStripItem[3]
       {
-        (ToolStripItem) miFontForForm,
-        (ToolStripItem) toolStripSeparator1,
-        (ToolStripItem) miDefaultView
+        miFontForForm,
+        toolStripSeparator1,
+        miDefaultView
       });
       menuOnEmpty.Name = "menuOnEmpty";
       menuOnEmpty.ShowImageMargin = false;
@@ -168,26 +168,26 @@ public class Form_Tuning_SpotCommented : Form
       Text = title;
       bAllowTextChange = bAllowTxtChange;
       bCheckboxEnabled = bEnableCheckbox;
-      mover = new Mover((Form) this);
+      mover = new Mover(this);
       fntSelected = Font;
-      Spaces spaces = new Spaces((Form) this);
+      Spaces spaces = new Spaces(this);
       SizeF shiftFromAreaToSpot = spotSrc.ShiftFromAreaToSpot;
       // The sample is a copy placed inside this form's margins; the caller reads the result
       // through Sample, and spotSrc is not changed here. The comment angle is converted from
       // radians to degrees for this constructor.
-      m_sample = new SpotCommented((Form) this, new PointF((float) (spaces.FormSideSpace + Convert.ToInt32(shiftFromAreaToSpot.Width)), (float) (spaces.FormTopSpace + Convert.ToInt32(shiftFromAreaToSpot.Height))), spotSrc.Radius, spotSrc.Color, Auxi_Convert.RadianToDegree(spotSrc.AngleToComment), spotSrc.DistanceToComment, ((TextMR) spotSrc.Comment).Text, ((TextMR) spotSrc.Comment).Font, ((TextMR) spotSrc.Comment).Color);
+      m_sample = new SpotCommented(this, new PointF(spaces.FormSideSpace + Convert.ToInt32(shiftFromAreaToSpot.Width), spaces.FormTopSpace + Convert.ToInt32(shiftFromAreaToSpot.Height)), spotSrc.Radius, spotSrc.Color, Auxi_Convert.RadianToDegree(spotSrc.AngleToComment), spotSrc.DistanceToComment, spotSrc.Comment.Text, spotSrc.Comment.Font, spotSrc.Comment.Color);
       m_sample.Comment.UseCalcMethod = spotSrc.Comment.UseCalcMethod;
-      ((GraphicalObject) m_sample.Comment).Visible = ((GraphicalObject) spotSrc.Comment).Visible;
+      m_sample.Comment.Visible = spotSrc.Comment.Visible;
       penGrid = new Pen(Auxi_Colours.IntermediateClr(0.3, BackColor, Color.Black));
       // Assumes the source radius is within MinRadius..MaxRadius; otherwise no cell is
       // highlighted.
       iSelectedCell = m_sample.Radius - Spot.MinRadius;
       ctrlsGroup = new Control[4]
       {
-        (Control) btnCommentFont,
-        (Control) btnCommentColor,
-        (Control) textboxCmnt,
-        (Control) checkboxAutomaticPlacement
+        btnCommentFont,
+        btnCommentColor,
+        textboxCmnt,
+        checkboxAutomaticPlacement
       };
     }
 
@@ -199,14 +199,13 @@ public class Form_Tuning_SpotCommented : Form
       RestoreFromRegistry();
       if (!bRestore)
         DefaultView();
-      textboxCmnt.Text = ((TextMR) m_sample.Comment).Text;
+      textboxCmnt.Text = m_sample.Comment.Text;
       textboxCmnt.Enabled = bAllowTextChange;
       checkboxAutomaticPlacement.Enabled = bCheckboxEnabled;
       checkboxAutomaticPlacement.Checked = m_sample.Comment.UseCalcMethod;
-      RectangleF rectAround = m_sample.RectAround;
       // The dialog is positioned only after its size is known from either the registry or
       // DefaultView.
-      Location = Auxi_Common.FormPosition((Form) this, ptMouseInit, m_sample.Radius);
+      Location = Auxi_Common.FormPosition(this, ptMouseInit, m_sample.Radius);
       RenewMover();
     }
 
@@ -215,68 +214,55 @@ public class Form_Tuning_SpotCommented : Form
     private void RenewMover()
     {
       mover.Clear();
-      mover.Add((GraphicalObject) m_sample);
+      mover.Add(m_sample);
       // Inserting at index 0 puts later items ahead of the sample, so the OK button, the comment
       // group, the color control and the grid are caught before the sample where they overlap.
-      mover.Insert(0, (GraphicalObject) rrRadiusSamples);
-      mover.Insert(0, (GraphicalObject) ccSpotColor);
+      mover.Insert(0, rrRadiusSamples);
+      mover.Insert(0, ccSpotColor);
       groupComment.IntoMover(mover, 0);
-      mover.Insert(0, (GraphicalObject) scOK);
+      mover.Insert(0, scOK);
     }
 
     private void DefaultView()
     {
-      Spaces spaces = new Spaces((Form) this, fntSelected);
+      Spaces spaces = new Spaces(this, fntSelected);
       SizeF shiftFromAreaToSpot = m_sample.ShiftFromAreaToSpot;
-      SpotCommented spotCommented = m_sample;
-      float num1 = (float) spaces.FormSideSpace + shiftFromAreaToSpot.Width;
-      PointF center = m_sample.Center;
-      int x = Convert.ToInt32(num1 - center.X);
-      float num2 = (float) spaces.FormTopSpace + shiftFromAreaToSpot.Height;
-      center = m_sample.Center;
-      int y = Convert.ToInt32(num2 - center.Y);
-      spotCommented.Move(x, y);
-      Button btnSpotColor = this.btnSpotColor;
-      RectangleF rectAround = m_sample.RectAround;
+      int x = Convert.ToInt32(spaces.FormSideSpace + shiftFromAreaToSpot.Width - m_sample.Center.X);
+      int y = Convert.ToInt32(spaces.FormTopSpace + shiftFromAreaToSpot.Height - m_sample.Center.Y);
+      m_sample.Move(x, y);
       // The color button starts to the right of the sample and lines up with the top margin; the
       // radius grid and comment group are placed relative to it and the sample, so this order of
       // placement matters.
-      Point point = Point.Round(new PointF(rectAround.Right + (float) spaces.Hor_betweenFrames, (float) spaces.FormTopSpace));
-      btnSpotColor.Location = point;
-      ccSpotColor = new CommentedControlLTP((Form) this, (Control) this.btnSpotColor, "Spot color", fntSelected);
+      btnSpotColor.Location = Point.Round(new PointF(m_sample.RectAround.Right + spaces.Hor_betweenFrames, spaces.FormTopSpace));
+      ccSpotColor = new CommentedControlLTP(this, btnSpotColor, "Spot color", fntSelected);
       // One cell per radius from MinRadius to MaxRadius inclusive; each square cell fits the
-      // largest spot plus 4 pixels each side. Example: radii 3..10 give 8 cells of 28 pixels, laid
-      // out 4 columns by 2 rows, a 112x56 area.
-      int num3 = Spot.MaxRadius - Spot.MinRadius + 1;
-      int num4 = Spot.MaxRadius * 2 + 8;
-      rrRadiusSamples = new RectangleAllCellsInView(new Rectangle(this.btnSpotColor.Left, ccSpotColor.RectAround.Bottom + spaces.VerMin, (num3 + 1) / 2 * num4, num4 * 2), num3, num4, num4, new Delegate_Draw(DrawRadiusSamples));
+      // largest spot plus 4 pixels each side. Example: radii 3..12 give 10 cells of 32 pixels, laid
+      // out 5 columns by 2 rows, a 160x64 area.
+      int nCells = Spot.MaxRadius - Spot.MinRadius + 1;
+      int sideCell = Spot.MaxRadius * 2 + 8;
+      rrRadiusSamples = new RectangleAllCellsInView(new Rectangle(btnSpotColor.Left, ccSpotColor.RectAround.Bottom + spaces.VerMin, (nCells + 1) / 2 * sideCell, sideCell * 2), nCells, sideCell, sideCell, new Delegate_Draw(DrawRadiusSamples));
       rrRadiusSamples.AreaCursor = Cursors.Hand;
       btnCommentColor.Location = new Point(btnCommentFont.Right + 2 * spaces.Hor_betweenFrames, btnCommentFont.Top);
       textboxCmnt.Location = new Point(btnCommentFont.Left, btnCommentFont.Bottom + spaces.VerMin);
       checkboxAutomaticPlacement.Location = new Point(btnCommentFont.Left, textboxCmnt.Bottom + spaces.Ver_betweenFrames);
       checkboxAutomaticPlacement.Enabled = bCheckboxEnabled;
-      groupComment = new ElasticGroup((Form) this, new ElasticGroupElement[4]
+      groupComment = new ElasticGroup(this, new ElasticGroupElement[4]
       {
         new ElasticGroupElement(ctrlsGroup[0]),
         new ElasticGroupElement(ctrlsGroup[1]),
-        new ElasticGroupElement(new CommentedControlLTP((Form) this, ctrlsGroup[2], "Text of comment", fntSelected)),
-        new ElasticGroupElement(new CommentedControlLTP((Form) this, ctrlsGroup[3], "Use automatic placement", fntSelected))
+        new ElasticGroupElement(new CommentedControlLTP(this, ctrlsGroup[2], "Text of comment", fntSelected)),
+        new ElasticGroupElement(new CommentedControlLTP(this, ctrlsGroup[3], "Use automatic placement", fntSelected))
       }, "Comment", fntSelected);
-      rectAround = m_sample.RectAround;
-      float num5 = rectAround.Bottom;
-      int num6 = rrRadiusSamples.Area.Bottom;
       // The group goes below whichever ends lower, the sample or the radius grid, so the two never
       // overlap.
-      float num7 = Math.Max(num5, (float) num6);
-      int num8 = spaces.Ver_betweenFrames;
-      PointF point2 = new PointF((float) spaces.FormSideSpace, num7 + (float) num8);
-      groupComment.Location = Point.Round(point2);
+      float yGroup = Math.Max(m_sample.RectAround.Bottom, rrRadiusSamples.Area.Bottom) + spaces.Ver_betweenFrames;
+      groupComment.Location = Point.Round(new PointF(spaces.FormSideSpace, yGroup));
       // The client width covers the rightmost element plus a side margin; the OK button is
       // centered within that width.
-      int num9 = Math.Max(Math.Max(ccSpotColor.RectAround.Right, rrRadiusSamples.Area.Right), groupComment.FrameArea.Right) + spaces.FormSideSpace;
-      btnOK.Location = new Point((num9 - btnOK.Width) / 2, groupComment.FrameArea.Bottom + 2 * spaces.Ver_betweenFrames);
-      scOK = new SolitaryControl((Control) btnOK);
-      ClientSize = new Size(num9, btnOK.Bottom + spaces.FormBtmSpace);
+      int cxClient = Math.Max(Math.Max(ccSpotColor.RectAround.Right, rrRadiusSamples.Area.Right), groupComment.FrameArea.Right) + spaces.FormSideSpace;
+      btnOK.Location = new Point((cxClient - btnOK.Width) / 2, groupComment.FrameArea.Bottom + 2 * spaces.Ver_betweenFrames);
+      scOK = new SolitaryControl(btnOK);
+      ClientSize = new Size(cxClient, btnOK.Bottom + spaces.FormBtmSpace);
     }
 
     private void DrawRadiusSamples(Graphics grfx)
@@ -292,9 +278,9 @@ public class Form_Tuning_SpotCommented : Form
         int y = area.Top + index * rrRadiusSamples.CellHeight;
         grfx.DrawLine(penGrid, area.Left, y, area.Right, y);
       }
-      int num = Spot.MaxRadius - Spot.MinRadius + 1;
+      int nCells = Spot.MaxRadius - Spot.MinRadius + 1;
       ControlPaint.DrawBorder3D(grfx, area, Border3DStyle.Sunken);
-      for (int index = 0; index < num; ++index)
+      for (int index = 0; index < nCells; ++index)
       {
         Rectangle cellArea = rrRadiusSamples.CellArea(index);
         if (index == iSelectedCell)
@@ -321,19 +307,19 @@ public class Form_Tuning_SpotCommented : Form
       }
       // The menu is cleared on every press so that setting it again on release raises
       // ContextMenuStripChanged, which is what shows it.
-      ContextMenuStrip = (ContextMenuStrip) null;
+      ContextMenuStrip = null;
     }
 
     private void OnMouseUp(object sender, MouseEventArgs e)
     {
       ptMouse_Up = e.Location;
-      double num = Auxi_Geometry.Distance(ptMouse_Down, ptMouse_Up);
+      double dist = Auxi_Geometry.Distance(ptMouse_Down, ptMouse_Up);
       if (mover.Release())
       {
         GraphicalObject wasCaughtSource = mover.WasCaughtSource;
         // A click is a release within 3 pixels of the press; a longer drag only moves the grid and
         // keeps the selected radius. iPressedCell is -1 unless this press was on a cell.
-        if (wasCaughtSource is RectangleAllCellsInView && num <= 3.0 && e.Button == MouseButtons.Left && iPressedCell >= 0)
+        if (wasCaughtSource is RectangleAllCellsInView && dist <= 3.0 && e.Button == MouseButtons.Left && iPressedCell >= 0)
         {
           iSelectedCell = iPressedCell;
           // Cell order maps straight to radius: cell 0 is Spot.MinRadius, and each next cell is
@@ -343,14 +329,14 @@ public class Form_Tuning_SpotCommented : Form
         }
         else
         {
-          if (!(wasCaughtSource is ElasticGroup) || !(num <= 3.0) || e.Button != MouseButtons.Right)
+          if (!(wasCaughtSource is ElasticGroup) || !(dist <= 3.0) || e.Button != MouseButtons.Right)
             return;
-          groupComment.ParametersDialog((Form) this, new EventHandler(ParametersChanged), PointToScreen(ptMouse_Up));
+          groupComment.ParametersDialog(this, new EventHandler(ParametersChanged), PointToScreen(ptMouse_Up));
         }
       }
       else
       {
-        if (e.Button != MouseButtons.Right || !(num <= 3.0))
+        if (e.Button != MouseButtons.Right || !(dist <= 3.0))
           return;
         ContextMenuStrip = menuOnEmpty;
       }
@@ -400,20 +386,20 @@ public class Form_Tuning_SpotCommented : Form
     private void Click_btnCommentColor(object sender, EventArgs e)
     {
       ColorDialog colorDialog = new ColorDialog();
-      colorDialog.Color = ((TextMR) m_sample.Comment).Color;
+      colorDialog.Color = m_sample.Comment.Color;
       if (colorDialog.ShowDialog() != DialogResult.OK)
         return;
-      ((TextMR) m_sample.Comment).Color = colorDialog.Color;
+      m_sample.Comment.Color = colorDialog.Color;
       Invalidate();
     }
 
     private void Click_btnCommentFont(object sender, EventArgs e)
     {
       FontDialog fontDialog = new FontDialog();
-      fontDialog.Font = ((TextMR) m_sample.Comment).Font;
+      fontDialog.Font = m_sample.Comment.Font;
       if (fontDialog.ShowDialog() != DialogResult.OK)
         return;
-      ((TextMR) m_sample.Comment).Font = fontDialog.Font;
+      m_sample.Comment.Font = fontDialog.Font;
       Invalidate();
     }
 
@@ -431,7 +417,7 @@ public class Form_Tuning_SpotCommented : Form
       }
       else
       {
-        ((TextMR) m_sample.Comment).Text = text;
+        m_sample.Comment.Text = text;
         Invalidate();
       }
     }
@@ -462,10 +448,10 @@ public class Form_Tuning_SpotCommented : Form
     {
       // DefaultView rebuilds the group and re-enables the checkbox from bCheckboxEnabled, so the
       // user's current placement choice is saved and put back afterwards.
-      bool flag = checkboxAutomaticPlacement.Checked;
+      bool bAutomatic = checkboxAutomaticPlacement.Checked;
       DefaultView();
-      checkboxAutomaticPlacement.Checked = flag;
-      m_sample.Comment.UseCalcMethod = flag;
+      checkboxAutomaticPlacement.Checked = bAutomatic;
+      m_sample.Comment.UseCalcMethod = bAutomatic;
       RenewMover();
       Invalidate();
     }
@@ -473,7 +459,7 @@ public class Form_Tuning_SpotCommented : Form
     private void SaveIntoRegistry()
     {
       string name = Form_Main.strRegKey + strAddRegKey;
-      RegistryKey registryKey = (RegistryKey) null;
+      RegistryKey registryKey = null;
       try
       {
         registryKey = Registry.CurrentUser.CreateSubKey(name);
@@ -492,7 +478,7 @@ public class Form_Tuning_SpotCommented : Form
             fntSelected.SizeInPoints.ToString(),
             ((int) fntSelected.Style).ToString()
           };
-          registryKey.SetValue(nameMain, (object) strArray, RegistryValueKind.MultiString);
+          registryKey.SetValue(nameMain, strArray, RegistryValueKind.MultiString);
           rrRadiusSamples.IntoRegistry(registryKey, nameof (rrRadiusSamples));
           ccSpotColor.IntoRegistry(registryKey, nameof (ccSpotColor));
           groupComment.IntoRegistry(registryKey, nameof (groupComment));
@@ -511,7 +497,7 @@ public class Form_Tuning_SpotCommented : Form
     private void RestoreFromRegistry()
     {
       string name = Form_Main.strRegKey + strAddRegKey;
-      RegistryKey registryKey = (RegistryKey) null;
+      RegistryKey registryKey = null;
       try
       {
         registryKey = Registry.CurrentUser.OpenSubKey(name);
@@ -530,9 +516,9 @@ public class Form_Tuning_SpotCommented : Form
         m_sample.Move(x, y);
         fntSelected = Auxi_Convert.ToFont(strArray, 5);
         rrRadiusSamples = RectangleAllCellsInView.FromRegistry(registryKey, "rrRadiusSamples", new Delegate_Draw(DrawRadiusSamples));
-        ccSpotColor = CommentedControlLTP.FromRegistry((Form) this, registryKey, "ccSpotColor", (Control) btnSpotColor);
-        groupComment = ElasticGroup.FromRegistry((Form) this, registryKey, "groupComment", ctrlsGroup);
-        scOK = SolitaryControl.FromRegistry(registryKey, "scOK", (Control) btnOK);
+        ccSpotColor = CommentedControlLTP.FromRegistry(this, registryKey, "ccSpotColor", btnSpotColor);
+        groupComment = ElasticGroup.FromRegistry(this, registryKey, "groupComment", ctrlsGroup);
+        scOK = SolitaryControl.FromRegistry(registryKey, "scOK", btnOK);
         // Any element that fails to load leaves bRestore false so that DefaultView replaces all of
         // them; partly restored values are overwritten then.
         if (rrRadiusSamples == null || groupComment == null || ccSpotColor == null || scOK == null)
