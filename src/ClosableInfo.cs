@@ -7,10 +7,6 @@ namespace ComplexObjects
     using RegistryKey = Microsoft.Win32.RegistryKey;
     using RegistryValueKind = Microsoft.Win32.RegistryValueKind;
 
-    using Md = MoveGraphLibrary.Auxi_Drawing;
-    using Geo = MoveGraphLibrary.Auxi_Geometry;
-    using Convert = MoveGraphLibrary.Auxi_Convert;
-    using Io = MoveGraphLibrary.Auxi_IO;
     using MoveGraphLibrary;
 
     /// <summary>
@@ -81,7 +77,7 @@ namespace ComplexObjects
 
             // The close square side is the height of one text line in the panel font, but never
             // under 20 pixels, and is added to the panel width.
-            int hClose = Math.Max(Geo.RoundMeasureString(ParentForm, "Text", Font).Height, 20);
+            int hClose = Math.Max(Auxi_Geometry.RoundMeasureString(ParentForm, "Text", Font).Height, 20);
             nW += hClose;
             // The square sits inside the right edge with the same margins used for the text, a
             // third of the extra width and half the extra height.
@@ -180,12 +176,12 @@ namespace ComplexObjects
                 }
 
 
-                Md.DrawText(grfx, Text, Font, 0, Color,
+                Auxi_Drawing.DrawText(grfx, Text, Font, 0, Color,
                     new Point(Location.X + wAdd / 3, Location.Y + hAdd / 2), TextBasis.NW);
 
 
                 grfx.FillRectangle(brushClose, rcClose);
-                Point ptClose = Geo.Middle(rcClose);
+                Point ptClose = Auxi_Geometry.Middle(rcClose);
                 int xC = ptClose.X;
                 int yC = ptClose.Y;
                 // The cross arms reach a third of the square side less one pixel from centre; with
@@ -315,15 +311,15 @@ namespace ComplexObjects
             {
                 // The stored version must equal 618 exactly; any other value gives null and the
                 // caller falls back to defaults.
-                if ((ard.Length >= 10) && (System.Convert.ToInt32(ard[0]) == m_version))
+                if ((ard.Length >= 10) && (Convert.ToInt32(ard[0]) == m_version))
                 {
                     ClosableInfo cInfo = new ClosableInfo(form, textm);
                     if (cInfo != null)
                     {
-                        cInfo.BrushClosing = new SolidBrush(Convert.ToColor(ard, 1));
+                        cInfo.BrushClosing = new SolidBrush(Auxi_Convert.ToColor(ard, 1));
                         // Colours start at indices 1 and 5 and the width is at index 9, matching
                         // the order written by IntoRegistry.
-                        cInfo.PenCross = new Pen(Convert.ToColor(ard, 5), System.Convert.ToSingle(ard[9]));
+                        cInfo.PenCross = new Pen(Auxi_Convert.ToColor(ard, 5), Convert.ToSingle(ard[9]));
                     }
                     return cInfo;
                 }
@@ -338,8 +334,8 @@ namespace ComplexObjects
             bw.Write(m_version);
             base.IntoFile(bw);
 
-            Io.Write_Color(bw, brushClose.Color);
-            Io.Write_Pen(bw, m_penCross);
+            Auxi_IO.Write_Color(bw, brushClose.Color);
+            Auxi_IO.Write_Pen(bw, m_penCross);
         }
 
         public static ClosableInfo FromFile(Form form, System.IO.BinaryReader br)
@@ -355,13 +351,13 @@ namespace ComplexObjects
                     ClosableInfo info = new ClosableInfo(form, textm);
                     if (info != null)
                     {
-                        SolidBrush br_clr = new SolidBrush(Io.Read_Color(br));
+                        SolidBrush br_clr = new SolidBrush(Auxi_IO.Read_Color(br));
                         if (br_clr != null)
                         {
                             info.BrushClosing = br_clr;
                         }
 
-                        Pen pen = Io.Read_Pen(br);
+                        Pen pen = Auxi_IO.Read_Pen(br);
                         if (pen != null)
                         {
                             info.PenCross = pen;
