@@ -5,12 +5,11 @@ using System.Windows.Forms;
 
 namespace ComplexObjects
 {
-    using RegistryTools = Microsoft.Win32.Registry;
+    using Registry = Microsoft.Win32.Registry;
     using RegistryKey = Microsoft.Win32.RegistryKey;
     using RegistryValueKind = Microsoft.Win32.RegistryValueKind;
 
     using MoveGraphLibrary;
-    using System.Resources;
 
     public partial class Form_CircleWithComments : Form
     {
@@ -92,7 +91,7 @@ namespace ComplexObjects
                 new double[] { 12, 6, 4, 1, 5, 7, 3, 6.5, 2.8, 10, 3.7 }, Color.Yellow, Color.Violet);
             circle.AddComment(150, 0.8, "coef", fntInList, 0, Color.Blue);
             circle.AddComment(20, 30, RadiusToString, fntInList, 0, Color.Green);
-            ((TextMR)circle.Comments[0]).Text = CoefToString;
+            circle.Comments[0].Text = CoefToString;
 
             this.info = new ClosableInfo(this, new Point(210, this.ClientSize.Height - 100), infotext);
             this.info.Location = new Point(ClientSize.Width - (info.Width + spaces.FormSideSpace),
@@ -145,9 +144,9 @@ namespace ComplexObjects
             circle.Draw(grfx);
             // The red dot marks the anchor point of comment 0 and is drawn only while that comment
             // is visible.
-            if (((GraphicalObject)circle.Comments[0]).Visible)
+            if (circle.Comments[0].Visible)
             {
-                Auxi_Drawing.FillEllipse(grfx, ((TextMR)circle.Comments[0]).Location, 3, Color.Red);
+                Auxi_Drawing.FillEllipse(grfx, circle.Comments[0].Location, 3, Color.Red);
             }
             info.Draw(grfx);
         }
@@ -163,7 +162,7 @@ namespace ComplexObjects
 
                 if (goCaught is CircleCommented)
                 {
-                    Circle_SimpleCover circleCommented = goCaught as CircleCommented;
+                    CircleCommented circleCommented = goCaught as CircleCommented;
                     
                     if (e.Button == MouseButtons.Left)
                     {
@@ -255,11 +254,11 @@ namespace ComplexObjects
                     // comment 0 refreshes its coefficient text.
                     if ((goCaught is CircleCommented) && (mover.CaughtNode == 1))
                     {
-                        ((TextMR)circle.Comments[1]).Text = RadiusToString;
+                        circle.Comments[1].Text = RadiusToString;
                     }
                     else if (goCaught.ID == circle.Comments[0].ID)
                     {
-                        ((TextMR)circle.Comments[0]).Text = CoefToString;
+                        circle.Comments[0].Text = CoefToString;
                     }
                 }
 
@@ -290,11 +289,11 @@ namespace ComplexObjects
         private void Click_miCommentFont(object sender, EventArgs e)
         {
             FontDialog fontDlg = new FontDialog();
-            fontDlg.Font = ((TextMR)cmntPressed).Font;
+            fontDlg.Font = cmntPressed.Font;
 
             if (fontDlg.ShowDialog() == DialogResult.OK)
             {
-                ((TextMR)cmntPressed).Font = fontDlg.Font;
+                cmntPressed.Font = fontDlg.Font;
                 this.Invalidate();
             }
         }
@@ -302,18 +301,18 @@ namespace ComplexObjects
         private void Click_miCommentColor(object sender, EventArgs e)
         {
             ColorDialog clrDlg = new ColorDialog();
-            clrDlg.Color = ((TextMR)cmntPressed).Color;
+            clrDlg.Color = cmntPressed.Color;
 
             if (clrDlg.ShowDialog() == DialogResult.OK)
             {
-                ((TextMR)cmntPressed).Color = clrDlg.Color;
+                cmntPressed.Color = clrDlg.Color;
                 this.Invalidate();
             }
         }
 
         private void Click_miHideComment(object sender, EventArgs e)
         {
-            ((GraphicalObject)cmntPressed).Visible = false;
+            cmntPressed.Visible = false;
 
             RenewMover();
             this.Invalidate();
@@ -372,7 +371,7 @@ namespace ComplexObjects
 
             try
             {
-                using (RegistryKey regkey = RegistryTools.CurrentUser.CreateSubKey(strKeyApp))
+                using (RegistryKey regkey = Registry.CurrentUser.CreateSubKey(strKeyApp))
                 {
                     // The save is done only on a non-null key; the empty catch drops any registry
                     // failure so closing the form is never blocked.
@@ -406,7 +405,7 @@ namespace ComplexObjects
 
             try
             {
-                using (RegistryKey regkey = RegistryTools.CurrentUser.OpenSubKey(strKeyApp))
+                using (RegistryKey regkey = Registry.CurrentUser.OpenSubKey(strKeyApp))
                 {
                     if (regkey != null)
                     {
@@ -417,7 +416,7 @@ namespace ComplexObjects
                             // Exactly three strings are expected: version, client width and client
                             // height.
                             if ((ard.Length == 3) &&
-                                (Convert.ToInt32(ard[0]) >= 621))
+                                (Convert.ToInt32(ard[0]) >= m_version))
                             {
                                 this.ClientSize = Auxi_Convert.ToSize(ard, 1);
 
