@@ -98,7 +98,7 @@ namespace ComplexObjects
 			spotB.Comment.SetCalcMethod(this.CalcCommentLocation_spotB);
 			spotB.Comment.UpdateLocation();
 			penLetters = new Pen(Color.Magenta);
-			// InformationMR
+			// information
 			info = new ClosableInfo(this,new Point(210,ClientSize.Height - 100),infotext);
 			// The position depends on info.Width and info.Height, known only after construction,
 			// so the panel is placed at the bottom right in a second step.
@@ -116,7 +116,7 @@ namespace ComplexObjects
 		/// </summary>
 		private PointF CalcCmntLocation_spotDistance() {
 			double dist = Auxi_Geometry.Distance(spotCoordinates.Center, spotDistance.Center);
-			((TextMR)spotDistance.Comment).Text = "dist=" + dist.ToString("F2");
+			spotDistance.Comment.Text = "dist=" + dist.ToString("F2");
 			PointF pt = spotDistance.Center;
 			int dy;
 			if (pt.Y <= spotCoordinates.Center.Y)
@@ -140,7 +140,6 @@ namespace ComplexObjects
 			PointF ptB = spotAnother.Center;
 			double distAB = Auxi_Geometry.Distance(ptB, ptA);
 			double distToComment = spot.DistanceToComment;
-			Auxi_Geometry.Line_Angle(ptB, ptA);
 			// When the two centers coincide the line has no direction, so the comment keeps its
 			// current location.
 			if (distAB > 0) {
@@ -360,7 +359,7 @@ namespace ComplexObjects
 				if (regkey != null) {
 					// for main
 					string[] data = (string[])regkey.GetValue(name);
-					if ((data != null)&&(data.Length == 15) && (Convert.ToInt32(data[0]) >= 618)) {
+					if ((data != null)&&(data.Length == 15) && (Convert.ToInt32(data[0]) >= m_version)) {
 						this.ClientSize = Auxi_Convert.ToSize(data, 1);
 						this.penDistance = Auxi_Convert.ToPen(data, 3);
 						this.penLetters = Auxi_Convert.ToPen(data, 9);
